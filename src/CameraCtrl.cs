@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CameraCtrl : MonoBehaviour
+{
+    public static float ScreenWidth
+    {
+        get
+        {
+            return Screen.width;
+        }
+    }
+}
