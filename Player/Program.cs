@@ -1,0 +1,122 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The start: builds the main scene, loads the saved preferences, runs frames of 1/30 s and takes
+/// one command a line from standard input; saves and ends at the end of input or on quit.
+/// </summary>
+public static class Program
+{
+    public const float Step = 1f / 30;
+    static bool quit;
+
+    public static int Main()
+    {
+        PlayerPrefs.Load(Path.Combine(Application.persistentDataPath, "prefs.txt"));
+        Application.quitting += () => quit = true;
+        MainScene.Build();
+        Engine.Frame(Step);
+        string line;
+        while (!quit && (line = Console.ReadLine()) != null)
+        {
+            try
+            {
+                Run(line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+            }
+        }
+        PlayerPrefs.Save();
+        return 0;
+    }
+
+    /// <summary>
+    /// Runs one command line: tap, touch, drag, key escape, wait, send, show.
+    /// </summary>
+    public static void Run(string line)
+    {
+        string[] w = Regex.Replace(line, "(^|\\s)#.*", "").Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0)
+        {
+            return;
+        }
+        switch (w[0])
+        {
+            case "tap":
+                Tap(w);
+                Engine.Frame(Step);
+                break;
+            case "touch":
+                Engine.Frame(Step, true);
+                Engine.Frame(Step, false, true);
+                break;
+            case "drag":
+                Engine.Frame(Step, true);
+                RectTransform content = UnityEngine.Object.FindObjectOfType<ScrollRect>().content;
+                content.anchoredPosition += new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), 0);
+                Engine.Frame(Step, false, true);
+                break;
+            case "key":
+                Engine.Frame(Step, false, false, w[1] == "escape");
+                break;
+            case "wait":
+                for (int i = 0; i < Math.Round(float.Parse(w[1], CultureInfo.InvariantCulture) / Step) && !quit; i++)
+                {
+                    Engine.Frame(Step);
+                }
+                break;
+            case "send":
+                GameObject.Find(w[1]).SendMessage(w[2], w.Length > 3 ? w[3] : "");
+                Engine.Frame(Step);
+                break;
+            case "show":
+                Show();
+                break;
+            default:
+                Console.WriteLine("unknown command: " + w[0]);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Calls a public method of the n-th component of a class (#n counts from 0), active ones first.
+    /// </summary>
+    static void Tap(string[] w)
+    {
+        string[] target = w[1].Split('#');
+        Component c = UnityEngine.Object.FindObjectsOfType<Component>(true).Where(x => x.GetType().Name == target[0])
+            .OrderBy(x => !x.gameObject.activeInHierarchy).ElementAt(target.Length > 1 ? int.Parse(target[1]) : 0);
+        MethodInfo m = c.GetType().GetMethods().First(x => x.Name == w[2] && x.GetParameters().Length == (w.Length > 3 ? 1 : 0));
+        object[] args = m.GetParameters().Select(p => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, w[3], true)
+            : Convert.ChangeType(w[3], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        m.Invoke(m.IsStatic ? null : c, args);
+    }
+
+    /// <summary>
+    /// Prints each open screen, its shown parts and the text of its visible labels.
+    /// </summary>
+    static void Show()
+    {
+        foreach (SceneCtrl s in UnityEngine.Object.FindObjectsOfType<SceneCtrl>())
+        {
+            Console.WriteLine("[" + s.name + "] shown: " + string.Join(", ", s.GetComponentsInChildren<Transform>()
+                .Where(t => t.parent == s.transform && t.GetComponent<Text>() == null).Select(t => t.name)));
+            foreach (Text t in s.GetComponentsInChildren<Text>().Where(t => t.text != "" && t.color.a > 0))
+            {
+                Console.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " "));
+            }
+            foreach (InputField f in s.GetComponentsInChildren<InputField>())
+            {
+                Console.WriteLine("  " + f.name + ": " + f.text);
+            }
+        }
+    }
+}
