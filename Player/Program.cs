@@ -109,9 +109,10 @@ public static class Program
         {
             Console.WriteLine("[" + s.name + "] shown: " + string.Join(", ", s.GetComponentsInChildren<Transform>()
                 .Where(t => t.parent == s.transform && t.GetComponent<Text>() == null).Select(t => t.name)));
-            foreach (Text t in s.GetComponentsInChildren<Text>().Where(t => t.text != "" && t.color.a > 0))
+            foreach (var label in s.GetComponentsInChildren<Text>().Where(t => t.text != "" && t.color.a > 0)
+                .GroupBy(t => t.name + ": " + t.text.Replace("\n", " ")))
             {
-                Console.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " "));
+                Console.WriteLine("  " + label.Key + (label.Count() > 1 ? " (x" + label.Count() + ")" : ""));
             }
             foreach (InputField f in s.GetComponentsInChildren<InputField>())
             {

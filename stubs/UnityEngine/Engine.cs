@@ -337,7 +337,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs one frame of the given seconds: Start, Update, coroutines, invokes, tweens.
+        /// Runs one frame of the given seconds: Start (also for what a Start enables), Update,
+        /// coroutines, invokes, tweens.
         /// </summary>
         public static void Frame(float seconds, bool mouseDown = false, bool mouseUp = false, bool escape = false)
         {
@@ -347,9 +348,10 @@ namespace UnityEngine
             Input.down = mouseDown;
             Input.up = mouseUp;
             Input.escape = escape;
-            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
+            MonoBehaviour[] fresh;
+            while ((fresh = Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.started).ToArray()).Length > 0)
             {
-                if (b.enabledNow && !b.started)
+                foreach (MonoBehaviour b in fresh)
                 {
                     b.started = true;
                     Send(b, "Start");
