@@ -141,11 +141,11 @@ public class GameCtrl : SceneCtrl
                     BlackImg.DOFade(180.0f / 255, 1f);
                 }
             }
+            lefttime = value;
             if (value < -2.5f)
             {
                 GameOver();
             }
-            lefttime = value;
         }
     }
     /// <summary>
@@ -257,10 +257,9 @@ public class GameCtrl : SceneCtrl
         else
         {
             GameManager.TriggerGameOver();
-            // Both branches open the Finish scene, so the condition has no effect.
             if (ResurrectionCtrl.bo_Resurrection && GameManager.CurrentScore>=50 && GameManager.Record - GameManager.CurrentScore <= 20)
             {
-                GameManager.instance.OpenScene(GameManager.SceneName.Finish);
+                GameManager.instance.OpenScene(GameManager.SceneName.Resurrection);
             }else{
                 GameManager.instance.OpenScene(GameManager.SceneName.Finish);
             }

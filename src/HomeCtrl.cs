@@ -165,6 +165,14 @@ public class HomeCtrl : SceneCtrl
         AudioManager.Play(14, false);
     }
     /// <summary>
+    /// 模式切换：游乐场 / 时间
+    /// </summary>
+    public void ModeSwitch()
+    {
+        AudioManager.Play(14, false);
+        GameManager.Mode = 1 - GameManager.Mode;
+    }
+    /// <summary>
     /// 震动开关
     /// </summary>
     public void ShakePhone()

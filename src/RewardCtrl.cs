@@ -28,9 +28,6 @@ public class RewardCtrl : SceneCtrl
         {
             Btn_Double.SetActive(false);
         }
-
-        // Overrides the branch above, so the double button is always hidden on open.
-        Btn_Double.SetActive(false);
     }
 
     public void Close()
