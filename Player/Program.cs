@@ -87,7 +87,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Calls a public method of the n-th component of a class (#n counts from 0), active ones first.
+    /// Calls a public method of the n-th component of a class (#n counts from 0), active ones first,
+    /// and prints what it returns.
     /// </summary>
     static void Tap(string[] w)
     {
@@ -97,7 +98,11 @@ public static class Program
         MethodInfo m = c.GetType().GetMethods().First(x => x.Name == w[2] && x.GetParameters().Length == (w.Length > 3 ? 1 : 0));
         object[] args = m.GetParameters().Select(p => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, w[3], true)
             : Convert.ChangeType(w[3], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-        m.Invoke(m.IsStatic ? null : c, args);
+        object result = m.Invoke(m.IsStatic ? null : c, args);
+        if (m.ReturnType != typeof(void))
+        {
+            Console.WriteLine(result);
+        }
     }
 
     /// <summary>
