@@ -57,7 +57,7 @@ public class ShopCtrl : SceneCtrl
 	void OnEnable()
 	{
 
-		if (TargetToggle > 0) {
+		if (TargetToggle >= 0) {
 			UIToggle [TargetToggle].isOn = true;
 		}
 		HomeCtrl.CheckScene ();
