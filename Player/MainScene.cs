@@ -95,6 +95,7 @@ public static class MainScene
         {
             int tag = i;
             shop.UIToggle[i].group = group;
+            shop.UIToggle[i].isOn = i == 0;
             shop.UIToggle[i].onValueChanged = on =>
             {
                 if (on)
@@ -117,6 +118,10 @@ public static class MainScene
         match.TipBoardCG.gameObject.SetActive(false);
         match.TipSaveCG.gameObject.SetActive(false);
         match.TipMatchCG.gameObject.SetActive(false);
+        match.Tips[0].transform.parent = match.TipBoardCG.transform;
+        match.Tips[1].transform.parent = match.TipBoardCG.transform;
+        match.SaveTips.transform.parent = match.TipSaveCG.transform;
+        match.BtnSaveAdv.transform.parent = match.TipSaveCG.transform;
         AchievementCtrl achievement = (AchievementCtrl)gm.Scenes[11];
         achievement.RedDot.transform.parent = home.transform;
 
@@ -131,6 +136,9 @@ public static class MainScene
         Child(root, "Share").AddComponent<ShareManager>();
         GameObject widget = Child(root, "Tjmini");
         widget.AddComponent<TjminiCon>();
+        // The shop holds the purchase lock (ShopCtrl.bo_buy) that other screens use, so it is open
+        // at load, and awake, until the first ChangeTo closes it.
+        shop.gameObject.SetActive(true);
         root.SetActive(true);
         widget.SetActive(false);
         new GameObject("TJSDK").AddComponent<TJSDK>();

@@ -14,7 +14,7 @@ public abstract class Scene
     protected GameManager gm;
 
     /// <summary>
-    /// A later launch (Home) unless first is set; the save gets the given keys first.
+    /// A later launch (Home) unless first is set; the save gets the given keys ("key" or "key=n").
     /// </summary>
     protected void Start(bool first = false, params string[] keys)
     {
@@ -26,7 +26,8 @@ public abstract class Scene
         }
         foreach (string key in keys)
         {
-            PlayerPrefs.SetInt(key, 0);
+            string[] kv = key.Split('=');
+            PlayerPrefs.SetInt(kv[0], kv.Length > 1 ? int.Parse(kv[1]) : 0);
         }
         gm = MainScene.Build();
         Engine.Frame(Program.Step);
