@@ -89,7 +89,6 @@ public static class MainScene
         shop.PrefShopScene.gameObject.SetActive(false);
         shop.UISR.transform.parent = shop.Page[3].transform;
         shop.BallContent.parent = shop.Page[1].transform;
-        Ball(shop.Page[1], true);
         ToggleGroup group = shop.gameObject.AddComponent<ToggleGroup>();
         for (int i = 0; i < shop.UIToggle.Length; i++)
         {
@@ -141,6 +140,7 @@ public static class MainScene
         shop.gameObject.SetActive(true);
         root.SetActive(true);
         widget.SetActive(false);
+        Ball(shop.Page[1], true);
         new GameObject("TJSDK").AddComponent<TJSDK>();
         return gm;
     }
