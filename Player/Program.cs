@@ -88,14 +88,16 @@ public static class Program
 
     /// <summary>
     /// Calls a public method of the n-th component of a class (#n counts from 0), active ones first,
-    /// and prints what it returns.
+    /// and prints what it returns. Only what a button or a look can reach: instance methods, getters,
+    /// and a toggle's isOn (a click); no setter or static method that would change the save.
     /// </summary>
     static void Tap(string[] w)
     {
         string[] target = w[1].Split('#');
         Component c = UnityEngine.Object.FindObjectsOfType<Component>(true).Where(x => x.GetType().Name == target[0])
             .OrderBy(x => !x.gameObject.activeInHierarchy).ElementAt(target.Length > 1 ? int.Parse(target[1]) : 0);
-        MethodInfo m = c.GetType().GetMethods().First(x => x.Name == w[2] && x.GetParameters().Length == (w.Length > 3 ? 1 : 0));
+        MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == w[2] && x.GetParameters().Length == (w.Length > 3 ? 1 : 0)
+            && (x.Name.StartsWith("get_") || !x.IsStatic && (!x.IsSpecialName || c is Toggle))) ?? throw new MissingMethodException(w[1], w[2]);
         object[] args = m.GetParameters().Select(p => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, w[3], true)
             : Convert.ChangeType(w[3], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
         object result = m.Invoke(m.IsStatic ? null : c, args);

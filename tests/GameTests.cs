@@ -30,9 +30,9 @@ public class GameTests : Scene
         Assert.False(audio.Music.mute || audio.Effect.mute);
 
         Run("tap HomeCtrl EnterGame");
-        Assert.Contains("Vibrate", Run("tap GameCtrl GetScore"));
+        Assert.Contains("Vibrate", Printed(GameCtrl.GetScore));
         Assert.Contains("switch_vibrate", Run("tap HomeCtrl ShakePhone"));
-        Assert.DoesNotContain("Vibrate", Run("tap GameCtrl GetScore"));
+        Assert.DoesNotContain("Vibrate", Printed(GameCtrl.GetScore));
     }
 
     [Fact]
@@ -139,7 +139,8 @@ public class GameTests : Scene
         Assert.EndsWith("5x", Game.TipRate.text);
         Assert.NotEqual("5x", Game.TipRate.text);
 
-        Run("tap GameCtrl GetScore", "wait 0.2");
+        GameCtrl.GetScore();
+        Run("wait 0.2");
         Assert.NotEqual(new Vector3(0, 0, -10), Game.MainCamera.position);
         Run("wait 1");
         Assert.Equal(new Vector3(0, 0, -10), Game.MainCamera.position);
