@@ -124,12 +124,10 @@ public static class MainScene
         AchievementCtrl achievement = (AchievementCtrl)gm.Scenes[11];
         achievement.RedDot.transform.parent = home.transform;
 
-        PhysicMaterial ballMaterial = new PhysicMaterial();
         GameObject panel = Child(root, "GM");
         panel.SetActive(false);
         panel.AddComponent<CanvasGroup>();
-        panel.AddComponent<GMCtrl>().PM = ballMaterial;
-        Fill(panel.GetComponent<GMCtrl>());
+        Fill(panel.AddComponent<GMCtrl>());
 
         Fill(Child(root, "Audio").AddComponent<AudioManager>());
         Child(root, "Share").AddComponent<ShareManager>();

@@ -315,6 +315,12 @@ public class GameTests : Scene
             TimeSpan left = TimeSpan.FromSeconds(steps[n]);
             Assert.Equal(((int)left.TotalHours).ToString("00") + left.ToString(@"\:mm\:ss"), finish.T_FreeGift.text);
         }
+        PlayerPrefs.SetInt("GiftTime", MyFunction.ConvertDateTimeInt(DateTime.Now) - 43200 + 2);
+        Run("tap GameManager ChangeTo Home", "tap HomeCtrl EnterGame");
+        Game.LeftTime = -3;
+        Assert.StartsWith("00:00:0", finish.T_FreeGift.text);
+        Run("wait 2.1");
+        Assert.Equal(LanguageManager.Translate("免费礼品"), finish.T_FreeGift.text);
     }
 
     [Fact]
