@@ -52,11 +52,6 @@ namespace UnityEngine
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     public struct Quaternion
@@ -121,11 +116,6 @@ namespace UnityEngine
         }
 
         public static int Min(int a, int b)
-        {
-            return Math.Min(a, b);
-        }
-
-        public static float Min(float a, float b)
         {
             return Math.Min(a, b);
         }
