@@ -67,6 +67,14 @@ public static class MainScene
         game.MatchText[0].transform.parent = game.MatchObj.transform;
         game.MatchText[1].transform.parent = game.MatchObj.transform;
         Child(game.gameObject, "Rotation").AddComponent<RotationCtrl>().Speed = 30;
+        foreach (Backboard board in game.Backboard)
+        {
+            Child(board.gameObject, "Board").AddComponent<Collider>();
+            Child(board.gameObject, "Rim").AddComponent<Collider>();
+            Child(board.gameObject, "Hoop").AddComponent<Collider>().isTrigger = true;
+        }
+        Child(game.gameObject, "High").AddComponent<Collider>().isTrigger = true;
+        Child(game.gameObject, "Floor").AddComponent<Collider>();
         Label(game.ScoreObj, GameDataManager.DataStyle.Score, GameDataManager.DataStyle.Rate);
         Label(gm.Scenes[3].gameObject, GameDataManager.DataStyle.Score, GameDataManager.DataStyle.RewardGold);
 

@@ -39,7 +39,7 @@ public static class Program
     }
 
     /// <summary>
-    /// Runs one command line: tap, touch, drag, key escape, wait, send, show.
+    /// Runs one command line: tap, touch, drag, key escape, wait, send, hit, show.
     /// </summary>
     public static void Run(string line)
     {
@@ -77,6 +77,10 @@ public static class Program
                 GameObject.Find(w[1]).SendMessage(w[2], w.Length > 3 ? w[3] : "");
                 Engine.Frame(Step);
                 break;
+            case "hit":
+                Hit(w[1]);
+                Engine.Frame(Step);
+                break;
             case "show":
                 Show();
                 break;
@@ -104,6 +108,25 @@ public static class Program
         if (m.ReturnType != typeof(void))
         {
             Console.WriteLine(result);
+        }
+    }
+
+    /// <summary>
+    /// The ball meets the active object of that name, as the physics engine would report it: a
+    /// trigger is passed through, any other collider is struck.
+    /// </summary>
+    static void Hit(string name)
+    {
+        GameObject other = GameObject.Find(name);
+        Collider c = (other == null ? null : other.GetComponent<Collider>()) ?? throw new ArgumentException("the ball can meet no active " + name);
+        GameObject ball = UnityEngine.Object.FindObjectOfType<BallCtrl>().gameObject;
+        if (c.isTrigger)
+        {
+            ball.SendMessage("OnTriggerEnter", c);
+        }
+        else
+        {
+            ball.SendMessage("OnCollisionEnter", new Collision { gameObject = other });
         }
     }
 

@@ -123,6 +123,75 @@ public class GameTests : Scene
     }
 
     [Fact]
+    public void BasketsRaiseStreakScoreAndGoldAndTheFloorEndsTheStreak()
+    {
+        Start(false, "Record=10");
+        Assert.Contains("Vibrate", Run("tap HomeCtrl EnterGame", "touch", "wait 1", "hit Rim", "hit Hoop"));
+        Assert.Equal(1, GameManager.CurrentScore);
+        Assert.Equal("", Game.SpecialTip.text);
+        Assert.Equal(7 - 0.04f - Program.Step, Game.LeftTime, 3);
+        Run("hit Board", "hit Hoop");
+        Assert.Equal(2, GameManager.Rate);
+        Assert.Equal(3, GameManager.CurrentScore);
+        Assert.Equal(2, GameManager.RewardGold);
+        Assert.Equal(2, GameManager.Gold);
+        Assert.Equal(LanguageManager.Translate("擦板球"), Game.SpecialTip.text);
+        Assert.Equal("2x", Game.TipRate.text);
+        Assert.NotEqual(new Vector3(0, 0, -10), Game.MainCamera.position);
+        Run("hit Floor");
+        Assert.Equal("0", Label(S.Game, "Rate"));
+        Assert.Throws<ArgumentException>(() => Run("hit Nothing"));
+    }
+
+    [Fact]
+    public void EachMatchTypeCountsItsOwnKindAndWinsAtTheTarget()
+    {
+        // baskets: plain, a miss, bank shot, high arc and swish, a buzzer beater off the rim
+        string[] hits = { "hit Rim", "hit Hoop", "hit Floor", "hit Board", "hit Hoop", "hit High", "hit Hoop", "wait 7", "hit Rim", "hit Hoop" };
+        // per game type: the count that wins, and the hit that reaches it
+        var wins = new[] { (7, 9), (4, 9), (3, 9), (1, 4), (1, 6), (1, 6), (1, 9) };
+        for (int lv = 0; lv < 7; lv++)
+        {
+            Start(false, "Ball1", "Ball2", "Ball3", "Ball4", "Gift1", "Match0=" + lv);
+            Run("tap HomeCtrl Mode", "tap MatchCtrl StartMatch", "touch");
+            MatchCtrl.MatchTarget = wins[lv].Item1;
+            int i = 0;
+            while (i < hits.Length && !Open(S.MatchFinish))
+            {
+                Run(hits[i++]);
+            }
+            Assert.Equal(wins[lv], (GameCtrl.Progress, i - 1));
+            Assert.True(MatchFinish.bo_success);
+        }
+    }
+
+    [Fact]
+    public void RecordTipOnceBuzzerBeaterGivesNoTimeAndSkillsMultiply()
+    {
+        Start(false, "Record=2");
+        Run("tap HomeCtrl EnterGame", "touch", "hit Hoop", "hit Hoop");
+        Assert.Equal(LanguageManager.Translate("新纪录！"), Game.SpecialTip.text);
+        Assert.True(Game.NewRecord.isPlaying);
+        Game.LeftTime = -1;
+        Run("hit Hoop");
+        Assert.Equal(LanguageManager.Translate("压哨球"), Game.SpecialTip.text);
+        Assert.True(Game.LeftTime < -1);
+
+        foreach (var (ball, score, gold) in new[] { (15, 9, 2), (21, 3, 6) })
+        {
+            Start(false, "Ball" + ball, "CurrentBall=" + ball);
+            Run("tap HomeCtrl EnterGame", "touch", "hit Hoop", "hit Hoop");
+            Assert.Equal(score, GameManager.CurrentScore);
+            Assert.Equal(gold, GameManager.Gold);
+            Assert.Equal(GameDataManager.BallSkill(ball), Game.TSkill.text);
+        }
+        Start(false, "Ball19", "CurrentBall=19");
+        Run("tap HomeCtrl EnterGame", "touch");
+        Assert.Equal(2 * GMCtrl.Mass, Game.BallObj.GetComponent<Rigidbody>().mass);
+        Assert.Equal(GameDataManager.BallSkill(19), Game.TSkill.text);
+    }
+
+    [Fact]
     public void ScoringCallsShowTipsShakeAndProgress()
     {
         Start();
@@ -145,15 +214,10 @@ public class GameTests : Scene
         Run("wait 1");
         Assert.Equal(new Vector3(0, 0, -10), Game.MainCamera.position);
 
-        Run("tap GameCtrl BreakRecord", "tap GameCtrl ShowSkill DoubleGold");
-        Assert.True(Game.NewRecord.isPlaying);
-        Assert.Equal(LanguageManager.Translate("双倍金币"), Game.TSkill.text);
+        Run("tap GameCtrl ShowSkill DoubleGold");
         Assert.Equal(1, Game.TSkill.color.a);
         Run("wait 1.5");
         Assert.Equal(0, Game.TSkill.color.a);
-        float left = Game.LeftTime;
-        Run("tap GameCtrl AddTime");
-        Assert.Equal(left + 1, Game.LeftTime);
         GameCtrl.Progress = 3;
         Assert.EndsWith("3", Game.MatchText[1].text);
         Assert.True(Open(S.Game));

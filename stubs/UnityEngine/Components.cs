@@ -50,6 +50,22 @@ namespace UnityEngine
         public Vector3 velocity;
     }
 
+    /// <summary>
+    /// A shape the ball can meet; a trigger is passed through. The host reports the contacts.
+    /// </summary>
+    public class Collider : Component
+    {
+        public bool isTrigger;
+    }
+
+    /// <summary>
+    /// A contact with a solid collider: the other object.
+    /// </summary>
+    public class Collision
+    {
+        public GameObject gameObject;
+    }
+
     public class AudioClip : Object
     {
     }

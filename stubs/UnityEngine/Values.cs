@@ -115,6 +115,11 @@ namespace UnityEngine
             return Math.Max(a, b);
         }
 
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
+        }
+
         public static int Min(int a, int b)
         {
             return Math.Min(a, b);
