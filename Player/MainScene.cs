@@ -77,6 +77,8 @@ public static class MainScene
         Child(game.gameObject, "Floor").AddComponent<Collider>();
         Label(game.ScoreObj, GameDataManager.DataStyle.Score, GameDataManager.DataStyle.Rate);
         Label(gm.Scenes[3].gameObject, GameDataManager.DataStyle.Score, GameDataManager.DataStyle.RewardGold);
+        Label(gm.Scenes[11].gameObject, GameDataManager.DataStyle.AchieveTitle);
+        Label(gm.Scenes[12].gameObject, GameDataManager.DataStyle.Record);
 
         RewardCtrl reward = (RewardCtrl)gm.Scenes[4];
         Fill(reward);
@@ -121,6 +123,8 @@ public static class MainScene
         Reward2Ctrl reward2 = (Reward2Ctrl)gm.Scenes[5];
         reward2.Reward[0].SetActive(false);
         reward2.Reward[1].SetActive(false);
+        reward2.BallImg.transform.parent = reward2.Reward[0].transform;
+        reward2.GoldText.transform.parent = reward2.Reward[1].transform;
         MatchCtrl match = (MatchCtrl)gm.Scenes[7];
         match.TipBoardCG.gameObject.SetActive(false);
         match.TipSaveCG.gameObject.SetActive(false);

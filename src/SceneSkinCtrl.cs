@@ -98,6 +98,7 @@ public class SceneSkinCtrl : SceneCtrl
     {
         if (GameManager.instance.CurrentSceneID == ChooseID)
         {
+            GameCtrl.bo_match = false;
             GameManager.instance.ChangeTo(GameManager.SceneName.Game);
         }
         else if (PlayerPrefs.HasKey("Scene" + ChooseID))

@@ -415,5 +415,8 @@ public class GameTests : Scene
         Run("tap GameManager OpenScene Reward2");
         Assert.False(popup.Reward[0].activeSelf);
         Assert.True(popup.Reward[1].activeSelf);
+        Run("tap Reward2Ctrl Close", "tap GameManager OpenScene Reward2");
+        Assert.DoesNotContain("x20", Run("show"));
+        Assert.False(popup.BallImg.gameObject.activeInHierarchy);
     }
 }

@@ -31,7 +31,7 @@ public class HomeTests : Scene
     [Fact]
     public void HomeButtonsOpenTheirScreens()
     {
-        Start();
+        Start(false, "TotalGame=4", "Record=40");
         HomeCtrl home = Screen<HomeCtrl>(S.Home);
         Assert.True(TjminiCon.instance.gameObject.activeSelf);
         foreach (var (button, screen) in new[] { ("EnterGame", S.Game), ("Achievement", S.Achievement), ("BallSkin", S.BallSkin),
@@ -41,6 +41,8 @@ public class HomeTests : Scene
             Assert.True(Open(screen) && !Open(S.Home), button);
         }
         Assert.False(TjminiCon.instance.gameObject.activeSelf);
+        Assert.Equal(("4", "40"), (Label(S.Data, "TotalGame"), Label(S.Data, "Record")));
+        Assert.Equal(GameDataManager.Title[0], Label(S.Achievement, "AchieveTitle"));
         Assert.True(Screen<ShopCtrl>(S.Shop).Page[1].activeSelf);
         Run("tap ShopCtrl Home", "tap HomeCtrl Gift");
         Assert.True(Screen<ShopCtrl>(S.Shop).Page[2].activeSelf);

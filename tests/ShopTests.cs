@@ -144,8 +144,9 @@ public class ShopTests : Scene
         Run("drag -720", "wait 0.5", "tap SceneSkinCtrl Choose");
         Assert.Equal(string.Format(LanguageManager.Translate("收集{0}颗篮球解锁"), 10), skin.TSceneTip.text);
         Assert.Equal(1, gm.CurrentSceneID);
+        GameCtrl.bo_match = true;
         Run("drag 720", "wait 0.5", "tap SceneSkinCtrl Choose");
-        Assert.True(Open(S.Game) && !Open(S.SceneSkin));
+        Assert.True(Open(S.Game) && !Open(S.SceneSkin) && !GameCtrl.bo_match);
         Assert.Contains("background_beach", Run("tap GameManager ChangeTo SceneSkin", "tap SceneSkinCtrl Home", "tap HomeCtrl EnterGame"));
     }
 
