@@ -282,11 +282,11 @@ public class FinishCtrl : SceneCtrl
         }
         TJSingleton<TJSDK>.Instance.AnalyzeEvent("over_free");
         AudioManager.Play(14, false);
-        // Compares only the day of the month, so the same day number in a later month still counts
-        // as already claimed. The first gift of a day pays 120..129, later ones pay 60..79.
-        if (System.DateTime.Now.Day != PlayerPrefs.GetInt("GiftDay", 0))
+        // GiftDay holds the start of the last claim's day, so a later month is a new day. The first
+        // gift of a day pays 120..129, later ones pay 60..79.
+        if (MyFunction.ConvertDateTimeInt(System.DateTime.Today) != PlayerPrefs.GetInt("GiftDay", 0))
         {
-            PlayerPrefs.SetInt("GiftDay", System.DateTime.Now.Day);
+            PlayerPrefs.SetInt("GiftDay", MyFunction.ConvertDateTimeInt(System.DateTime.Today));
             RewardCtrl.RewardNum = Random.Range(120, 130);
         }
         else
