@@ -146,7 +146,7 @@ public class FinishCtrl : SceneCtrl
         }
         else
         {
-            T_FreeGift.text = (LeftCD / 3600).ToString("00") + ":" + (LeftCD % 3600 / 60).ToString("00") + ":" + (LeftCD % 60).ToString("00"); ;
+            T_FreeGift.text = (LeftCD / 3600).ToString("00") + ":" + (LeftCD % 3600 / 60).ToString("00") + ":" + (LeftCD % 60).ToString("00");
             // Ticks once per second starting one second from now; ReduceCD cancels itself at zero.
             InvokeRepeating("ReduceCD", 1, 1);
             Btn_Gift.color = new Color32(100, 100, 100, 255);

@@ -43,7 +43,7 @@ public class SceneSkinCtrl : SceneCtrl
     {
         for (int i = 0; i < GameManager.instance.BGsp.Length; i++)
         {
-            Transform prefab_Item = Instantiate(ContentChild, Vector3.zero, Quaternion.identity) as Transform;
+            Transform prefab_Item = Instantiate(ContentChild, Vector3.zero, Quaternion.identity);
             prefab_Item.parent = Content;
             prefab_Item.gameObject.SetActive(true);
         }
