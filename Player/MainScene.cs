@@ -51,12 +51,12 @@ public static class MainScene
         gm.adObj.SetActive(false);
         gm.NoAdTip.SetActive(false);
 
-        HomeCtrl home = (HomeCtrl)gm.Scenes[0];
+        HomeCtrl home = (HomeCtrl)gm.Scenes[(int)GameManager.SceneName.Home];
         Fill(home);
         home.Tips.AddComponent<Animation>();
         Label(home.gameObject, GameDataManager.DataStyle.Gold, GameDataManager.DataStyle.Record, GameDataManager.DataStyle.Mode, GameDataManager.DataStyle.AchieveTitle);
 
-        GameCtrl game = (GameCtrl)gm.Scenes[1];
+        GameCtrl game = (GameCtrl)gm.Scenes[(int)GameManager.SceneName.Game];
         Fill(game);
         game.Mode1Time.AddComponent<Animation>();
         game.BallObj.AddComponent<Rigidbody>();
@@ -76,21 +76,21 @@ public static class MainScene
         Child(game.gameObject, "High").AddComponent<Collider>().isTrigger = true;
         Child(game.gameObject, "Floor").AddComponent<Collider>();
         Label(game.ScoreObj, GameDataManager.DataStyle.Score, GameDataManager.DataStyle.Rate);
-        Label(gm.Scenes[3].gameObject, GameDataManager.DataStyle.Score, GameDataManager.DataStyle.RewardGold);
-        Label(gm.Scenes[11].gameObject, GameDataManager.DataStyle.AchieveTitle);
-        Label(gm.Scenes[12].gameObject, GameDataManager.DataStyle.Record);
+        Label(gm.Scenes[(int)GameManager.SceneName.Finish].gameObject, GameDataManager.DataStyle.Score, GameDataManager.DataStyle.RewardGold);
+        Label(gm.Scenes[(int)GameManager.SceneName.Achievement].gameObject, GameDataManager.DataStyle.AchieveTitle);
+        Label(gm.Scenes[(int)GameManager.SceneName.Data].gameObject, GameDataManager.DataStyle.Record);
 
-        RewardCtrl reward = (RewardCtrl)gm.Scenes[4];
+        RewardCtrl reward = (RewardCtrl)gm.Scenes[(int)GameManager.SceneName.Reward];
         Fill(reward);
         reward.RewardObj.AddComponent<Animation>();
 
-        SceneSkinCtrl sceneSkin = (SceneSkinCtrl)gm.Scenes[10];
+        SceneSkinCtrl sceneSkin = (SceneSkinCtrl)gm.Scenes[(int)GameManager.SceneName.SceneSkin];
         sceneSkin.UISR = List(sceneSkin.gameObject);
         sceneSkin.Content = sceneSkin.UISR.Content;
         sceneSkin.ContentChild = Child(sceneSkin.gameObject, "ContentChild").transform;
         sceneSkin.ContentChild.gameObject.SetActive(false);
 
-        ShopCtrl shop = (ShopCtrl)gm.Scenes[13];
+        ShopCtrl shop = (ShopCtrl)gm.Scenes[(int)GameManager.SceneName.Shop];
         shop.UISR = List(shop.gameObject);
         shop.SceneContent = shop.UISR.Content;
         shop.PrefShopBall = Ball(shop.gameObject, false).transform;
@@ -115,17 +115,17 @@ public static class MainScene
             shop.Page[i].SetActive(i == 0);
         }
 
-        List(gm.Scenes[9].gameObject);
+        List(gm.Scenes[(int)GameManager.SceneName.BallSkin].gameObject);
         foreach (SceneCtrl screen in gm.Scenes)
         {
             Fill(screen);
         }
-        Reward2Ctrl reward2 = (Reward2Ctrl)gm.Scenes[5];
+        Reward2Ctrl reward2 = (Reward2Ctrl)gm.Scenes[(int)GameManager.SceneName.Reward2];
         reward2.Reward[0].SetActive(false);
         reward2.Reward[1].SetActive(false);
         reward2.BallImg.transform.parent = reward2.Reward[0].transform;
         reward2.GoldText.transform.parent = reward2.Reward[1].transform;
-        MatchCtrl match = (MatchCtrl)gm.Scenes[7];
+        MatchCtrl match = (MatchCtrl)gm.Scenes[(int)GameManager.SceneName.Match];
         match.TipBoardCG.gameObject.SetActive(false);
         match.TipSaveCG.gameObject.SetActive(false);
         match.TipMatchCG.gameObject.SetActive(false);
@@ -133,7 +133,7 @@ public static class MainScene
         match.Tips[1].transform.parent = match.TipBoardCG.transform;
         match.SaveTips.transform.parent = match.TipSaveCG.transform;
         match.BtnSaveAdv.transform.parent = match.TipSaveCG.transform;
-        AchievementCtrl achievement = (AchievementCtrl)gm.Scenes[11];
+        AchievementCtrl achievement = (AchievementCtrl)gm.Scenes[(int)GameManager.SceneName.Achievement];
         achievement.RedDot.transform.parent = home.transform;
 
         GameObject panel = Child(root, "GM");

@@ -81,7 +81,7 @@ public class FinishCtrl : SceneCtrl
         ShowAdv();
 
         // Fades out the game scene's canvas group; Restart fades it back in.
-        GameManager.instance.Scenes[1].CG.DOFade(0, 0.5f);
+        GameManager.instance.Scenes[(int)GameManager.SceneName.Game].CG.DOFade(0, 0.5f);
         // Direction 0 hides both backboards, and StartGame picks a random side again only when the
         // direction is 0.
         GameCtrl.instance.CurrentDirection = 0;
@@ -202,7 +202,7 @@ public class FinishCtrl : SceneCtrl
     public void Restart()
     {
         GameManager.instance.CloseScene(GameManager.SceneName.Finish);
-        GameManager.instance.Scenes[1].CG.DOFade(1, 0.2f);
+        GameManager.instance.Scenes[(int)GameManager.SceneName.Game].CG.DOFade(1, 0.2f);
         GameCtrl.instance.StartGame();
         // The banner is only requested when ads are not removed and the ad location is open; adObj
         // follows whether the banner was shown.

@@ -27,7 +27,7 @@ public class HomeCtrl : SceneCtrl
             // Hides both backboards so the next game picks a fresh random side.
             GameCtrl.instance.CurrentDirection = 0;
         }
-        GameManager.instance.Scenes[11].GetComponent<AchievementCtrl>().Tip();
+        GameManager.instance.Scenes[(int)GameManager.SceneName.Achievement].GetComponent<AchievementCtrl>().Tip();
         // Only gift button 0 is checked; a saved "Gift0" key hides it.
         for (int i = 0; i < 1; i++)
         {

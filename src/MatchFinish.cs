@@ -36,8 +36,8 @@ public class MatchFinish : SceneCtrl
 
     void OnEnable()
     {
-        // Fades the scene at index 1 of the scene list out behind this screen.
-        GameManager.instance.Scenes[1].CG.DOFade(0, 0.5f);
+        // Fades the game screen out behind this screen.
+        GameManager.instance.Scenes[(int)GameManager.SceneName.Game].CG.DOFade(0, 0.5f);
 
         GameCtrl.instance.CurrentDirection = 0;
 
